@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace Orbital
+{
+    public class EndScreenData : MonoBehaviour
+    {
+        public float TimeTaken;
+        public int SatellitesUsed;
+        public int SatellitesTotal;
+        public string NextScene;
+
+        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        private void Awake()
+        {
+            // Survives the scene load so the end screen can read it.
+            DontDestroyOnLoad(this);
+        }
+    }
+}

@@ -1,0 +1,89 @@
+using UniRx;
+using UnityEngine;
+
+namespace Orbital
+{
+    public class Orbit : MonoBehaviour
+    {
+        public int AngularVelocity;
+        public Transform Center;
+        public LineRenderer OrbitRendererTemplate;
+
+        private Vector3 _previousCenter;
+        private Vector3 _initialPosition;
+        
+        private LineRenderer _lineRenderer;
+        private bool _editing;
+        
+        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        private void Start()
+        {
+            _lineRenderer = Instantiate(OrbitRendererTemplate);
+            _initialPosition = transform.position;
+
+            // Pausing snaps the satellite back to where it was at unpause, so every attempt starts
+            // from the same layout.
+            SingletonBehaviour<PauseState>.Instance.Paused.Subscribe(paused =>
+            {
+                _editing = paused;
+                if (paused)
+                {
+                    transform.position = _initialPosition;
+                }
+                else
+                {
+                    // The position reached while editing becomes the new start and the center
+                    // baseline is reset, so the first frame adds no jump.
+                    _initialPosition = transform.position;
+                    _previousCenter = Center.position;
+                }
+            }).AddTo(this);
+        }
+
+        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        private void OnDestroy()
+        {
+            Destroy(_lineRenderer);
+        }
+
+        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        private void Update()
+        {
+            if (_editing)
+            {
+                RegenerateLineRenderer();
+            }
+            else
+            {
+                _lineRenderer.positionCount = 0;
+                // Follows a moving center first, then orbits around it.
+                transform.position += Center.position - _previousCenter;
+                var rot = transform.rotation;
+                transform.RotateAround(Center.position,  Center.forward, AngularVelocity * Time.deltaTime);
+                // RotateAround also turns the object, so the rotation is restored to keep the
+                // sprite upright.
+                transform.rotation = rot;
+                _previousCenter = Center.position;
+            }
+        }
+
+        private void RegenerateLineRenderer()
+        {
+            var dst = Vector3.Distance(transform.position, Center.position);
+            // Preview point count grows with radius; with zero velocity 16 stands in for the
+            // divisor. The int division gives 0 when the velocity exceeds 360 in magnitude, so no
+            // points are drawn.
+            var rev = 5 * dst * (AngularVelocity != 0 ? 360 / AngularVelocity : 16);
+            var num = (int) Mathf.Abs(rev);
+            var points = new Vector3[num];
+            for (var i = 0; i < num; i++)
+            {
+                var angle = 2 * Mathf.PI * i / num;
+                points[i] = Center.position + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0) * dst;
+            }
+
+            _lineRenderer.positionCount = num;
+            _lineRenderer.SetPositions(points);
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using UniRx;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Orbital
+{
+    [RequireComponent(typeof(Button))]
+    public class PauseButton : MonoBehaviour
+    {
+        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        private void Start()
+        {
+            GetComponent<Button>().OnClickAsObservable().Subscribe(_ =>
+            {
+                SingletonBehaviour<PauseState>.Instance.Toggle();
+            }).AddTo(this);
+
+            SingletonBehaviour<PauseState>.Instance.Paused.Subscribe(paused =>
+            {
+                // Needs children named "Playing" and "Paused".
+                transform.Find("Playing").gameObject.SetActive(!paused);
+                transform.Find("Paused").gameObject.SetActive(paused);
+            }).AddTo(this);
+        }
+    }
+}

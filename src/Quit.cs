@@ -1,0 +1,13 @@
+namespace Orbital
+{
+    public class Quit : UnityEngine.MonoBehaviour
+    {
+        /// <summary>
+        /// Has no effect in the editor.
+        /// </summary>
+        public void DoQuit()
+        {
+            UnityEngine.Application.Quit();
+        }
+    }
+}

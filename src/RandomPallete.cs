@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace Orbital
+{
+    public class RandomPallete : MonoBehaviour
+    {
+        public Color[] Pallete;
+
+        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        private void Start()
+        {
+            var childrens = GetComponentsInChildren<SpriteRenderer>();
+            foreach (var spriteRenderer in childrens)
+            {
+                // Range with int bounds excludes the maximum, so any palette index may be picked;
+                // an empty palette fails.
+                spriteRenderer.color = Pallete[Random.Range(0, Pallete.Length)];
+            }
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using UniRx;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Orbital
+{
+    [RequireComponent(typeof(Text))]
+    public class TimerDisplay : MonoBehaviour
+    {
+        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        private void Start()
+        {
+            var text = GetComponent<Text>();
+            var gm = SingletonBehaviour<GameManager>.Instance;
+            // Seconds and hundredths only; minutes are dropped.
+            gm.Elapsed.Subscribe(timeLeft => { text.text = timeLeft.ToString("ss':'ff"); });
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using UniRx;
+using UnityEngine;
+
+namespace Orbital
+{
+    public class Transmission : MonoBehaviour
+    {
+        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        private void Start()
+        {
+            SingletonBehaviour<GameManager>.Instance.TransmissionProgress.Subscribe(progress =>
+            {
+                var vector = transform.localScale;
+                // Scales the bar to progress as a fraction of TransmissionTime, clamped to 0..1.
+                vector.x = Mathf.Clamp01(progress / SingletonBehaviour<GameManager>.Instance.TransmissionTime);
+                transform.localScale = vector;
+            });
+        }
+    }
+}

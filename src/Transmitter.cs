@@ -1,0 +1,25 @@
+namespace Orbital
+{
+    public class Transmitter : UnityEngine.MonoBehaviour
+    {
+        public bool UserPlaced;
+
+        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        private void OnEnable()
+        {
+            // Needs a Communication in the scene when enabled.
+            SingletonBehaviour<Communication>.Instance.Register(this);
+        }
+
+        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        private void OnDisable()
+        {
+            var instance = SingletonBehaviour<Communication>.Instance;
+            // On shutdown the Communication may already be gone.
+            if (instance == null)
+                return;
+            
+            instance.Unregister(this);
+        }
+    }
+}
