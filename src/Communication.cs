@@ -152,7 +152,7 @@ namespace Orbital
         }
 
         [UsedImplicitly]
-        private void Start()
+        private void Awake()
         {
             _lineRenderer = GetComponent<LineRenderer>();
             _audioSource = GetComponent<AudioSource>();
@@ -194,7 +194,7 @@ namespace Orbital
             RecalculateDistances();
             var optimalPath = FindOptimalPath();
             // The line is shown only while a path exists, which also drives the sound toggle in
-            // Start.
+            // Awake.
             _lineRenderer.enabled = optimalPath != null;
             if (optimalPath == null)
                 return;
