@@ -173,6 +173,7 @@ namespace Orbital.Tests
 
             TogglePause();
             var relay = PlaceRelay();
+            Game.TransmissionProgress.Value = 1;
             TogglePause();
             Host.Frames(10);
             Assert.Equal(new[] { communication.Source, relay, communication.Destination }, communication.FindOptimalPath());
