@@ -19,6 +19,7 @@ namespace Orbital
             var fields = data.GetType().GetFields();
             text.text = fields.Aggregate(text.text,
                 (current, field) => current.Replace($"{{{field.Name}}}", Convert.ToString(field.GetValue(data))));
+            Destroy(data.gameObject);
         }
     }
 }

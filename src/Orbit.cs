@@ -43,7 +43,8 @@ namespace Orbital
         [JetBrains.Annotations.UsedImplicitlyAttribute]
         private void OnDestroy()
         {
-            Destroy(_lineRenderer);
+            if (_lineRenderer != null)
+                Destroy(_lineRenderer.gameObject);
         }
 
         [JetBrains.Annotations.UsedImplicitlyAttribute]

@@ -16,6 +16,7 @@ namespace Orbital
         private void Start()
         {
             _camera = GetComponent<Camera>();
+            _targetZoom = _camera.orthographicSize;
         }
 
         [JetBrains.Annotations.UsedImplicitlyAttribute]

@@ -286,18 +286,23 @@ namespace Orbital.Tests
         }
 
         [Fact]
-        public void EndScreenFillsPlaceholdersFromTheKeptData()
+        public void EndScreenFillsPlaceholdersFromTheLatestKeptData()
         {
             Scenes.Register();
             Player.Start(Scenes.Win);
-            var data = new GameObject().AddComponent<EndScreenData>();
-            data.TimeTaken = 4.25f;
-            data.SatellitesUsed = 2;
-            data.SatellitesTotal = 3;
-            data.NextScene = Scenes.LevelSelect;
-            Player.Frame();
+            for (var used = 1; used <= 2; used++)
+            {
+                var data = new GameObject().AddComponent<EndScreenData>();
+                data.TimeTaken = 4.25f;
+                data.SatellitesUsed = used;
+                data.SatellitesTotal = 3;
+                data.NextScene = Scenes.LevelSelect;
+                Player.Frame();
 
-            Assert.Equal("Transmitted in 4.25 s with 2 of 3 satellites. Next: level_select", Host.Find<EndScreen>().GetComponent<Text>().text);
+                Assert.Equal($"Transmitted in 4.25 s with {used} of 3 satellites. Next: level_select", Host.Find<EndScreen>().GetComponent<Text>().text);
+                SceneManager.LoadScene(Scenes.Win);
+                Player.Frame();
+            }
         }
 
         [Fact]
