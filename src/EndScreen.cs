@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using JetBrains.Annotations;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,7 +9,7 @@ namespace Orbital
     [RequireComponent(typeof(Text))]
     public class EndScreen : MonoBehaviour
     {
-        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        [UsedImplicitly]
         private void Start()
         {
             var text = GetComponent<Text>();

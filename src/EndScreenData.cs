@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using UnityEngine;
 
 namespace Orbital
@@ -9,7 +10,7 @@ namespace Orbital
         public int SatellitesTotal;
         public string NextScene;
 
-        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        [UsedImplicitly]
         private void Awake()
         {
             // Survives the scene load so the end screen can read it.

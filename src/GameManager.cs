@@ -1,4 +1,5 @@
 using System;
+using JetBrains.Annotations;
 using UniRx;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -37,7 +38,7 @@ namespace Orbital
             SceneManager.LoadScene(scene);
         }
 
-        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        [UsedImplicitly]
         private void OnEnable()
         {
             _startTime = Time.time;
@@ -69,7 +70,7 @@ namespace Orbital
             }).AddTo(this);
         }
 
-        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        [UsedImplicitly]
         private void Update()
         {
             if (SingletonBehaviour<PauseState>.Instance.Paused.Value)

@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using UniRx;
 using UnityEngine;
 
@@ -15,7 +16,7 @@ namespace Orbital
         private LineRenderer _lineRenderer;
         private bool _editing;
         
-        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        [UsedImplicitly]
         private void Start()
         {
             _lineRenderer = Instantiate(OrbitRendererTemplate);
@@ -40,14 +41,14 @@ namespace Orbital
             }).AddTo(this);
         }
 
-        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        [UsedImplicitly]
         private void OnDestroy()
         {
             if (_lineRenderer != null)
                 Destroy(_lineRenderer.gameObject);
         }
 
-        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        [UsedImplicitly]
         private void Update()
         {
             if (_editing)

@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
@@ -7,7 +8,7 @@ namespace Orbital
     [RequireComponent(typeof(Button))]
     public class PauseButton : MonoBehaviour
     {
-        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        [UsedImplicitly]
         private void Start()
         {
             GetComponent<Button>().OnClickAsObservable().Subscribe(_ =>

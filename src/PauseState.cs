@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using UniRx;
 using UnityEngine;
 
@@ -18,7 +19,7 @@ namespace Orbital
         /// </summary>
         public ReadOnlyReactiveProperty<bool> Paused => _paused.ToReadOnlyReactiveProperty();
 
-        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        [UsedImplicitly]
         private void Start()
         {
             _paused.Subscribe(paused =>

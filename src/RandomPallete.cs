@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using UnityEngine;
 
 namespace Orbital
@@ -6,7 +7,7 @@ namespace Orbital
     {
         public Color[] Pallete;
 
-        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        [UsedImplicitly]
         private void Start()
         {
             var childrens = GetComponentsInChildren<SpriteRenderer>();

@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using UniRx;
 using UnityEngine;
 
@@ -5,7 +6,7 @@ namespace Orbital
 {
     public class Transmission : MonoBehaviour
     {
-        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        [UsedImplicitly]
         private void Start()
         {
             SingletonBehaviour<GameManager>.Instance.TransmissionProgress.Subscribe(progress =>

@@ -1,17 +1,19 @@
+using JetBrains.Annotations;
+
 namespace Orbital
 {
     public class Transmitter : UnityEngine.MonoBehaviour
     {
         public bool UserPlaced;
 
-        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        [UsedImplicitly]
         private void OnEnable()
         {
             // Needs a Communication in the scene when enabled.
             SingletonBehaviour<Communication>.Instance.Register(this);
         }
 
-        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        [UsedImplicitly]
         private void OnDisable()
         {
             var instance = SingletonBehaviour<Communication>.Instance;

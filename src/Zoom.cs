@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using UnityEngine;
 
 namespace Orbital
@@ -12,14 +13,14 @@ namespace Orbital
         private Camera _camera;
         private float _targetZoom;
 
-        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        [UsedImplicitly]
         private void Start()
         {
             _camera = GetComponent<Camera>();
             _targetZoom = _camera.orthographicSize;
         }
 
-        [JetBrains.Annotations.UsedImplicitlyAttribute]
+        [UsedImplicitly]
         private void Update()
         {
             // Target size is clamped to [MinSize, MaxSize].
