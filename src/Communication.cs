@@ -199,7 +199,7 @@ namespace Orbital
             if (optimalPath == null)
                 return;
 
-            var gm = SingletonBehaviour<GameManager>.Instance;
+            var gm = GameManager.Instance;
             gm.TransmissionProgress.Value += Time.deltaTime;
             
             // Each transmitter adds its hash modulo 256, so different paths give slightly

@@ -45,7 +45,7 @@ namespace Orbital
 
             // Pausing shows a zeroed timer; resuming restarts both timer and progress, so each
             // attempt is measured from unpause.
-            SingletonBehaviour<PauseState>.Instance.Paused.DistinctUntilChanged().Subscribe(paused =>
+            PauseState.Instance.Paused.DistinctUntilChanged().Subscribe(paused =>
             {
                 if (paused)
                 {
@@ -73,7 +73,7 @@ namespace Orbital
         [UsedImplicitly]
         private void Update()
         {
-            if (SingletonBehaviour<PauseState>.Instance.Paused.Value)
+            if (PauseState.Instance.Paused.Value)
                 return;
             
             _elapsed.OnNext(TimeSpan.FromSeconds(Time.time - _startTime));

@@ -24,7 +24,7 @@ namespace Orbital
 
             // Pausing snaps the satellite back to where it was at unpause, so every attempt starts
             // from the same layout.
-            SingletonBehaviour<PauseState>.Instance.Paused.Subscribe(paused =>
+            PauseState.Instance.Paused.Subscribe(paused =>
             {
                 _editing = paused;
                 if (paused)

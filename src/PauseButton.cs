@@ -13,10 +13,10 @@ namespace Orbital
         {
             GetComponent<Button>().OnClickAsObservable().Subscribe(_ =>
             {
-                SingletonBehaviour<PauseState>.Instance.Toggle();
+                PauseState.Instance.Toggle();
             }).AddTo(this);
 
-            SingletonBehaviour<PauseState>.Instance.Paused.Subscribe(paused =>
+            PauseState.Instance.Paused.Subscribe(paused =>
             {
                 // Needs children named "Playing" and "Paused".
                 transform.Find("Playing").gameObject.SetActive(!paused);

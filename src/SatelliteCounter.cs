@@ -13,7 +13,7 @@ namespace Orbital
         [UsedImplicitly]
         private void Start()
         {
-            var gm = SingletonBehaviour<GameManager>.Instance;
+            var gm = GameManager.Instance;
             
             gm.MaxTransmitters.Subscribe(max =>
             {

@@ -36,8 +36,8 @@ namespace Orbital
         private void CreateSatellite(Vector3 position, Transform center)
         {
             // Placement is refused once no satellites remain.
-            if (SingletonBehaviour<GameManager>.Instance.TransmitterCount.Value > 0)
-                SingletonBehaviour<GameManager>.Instance.TransmitterCount.Value--;
+            if (GameManager.Instance.TransmitterCount.Value > 0)
+                GameManager.Instance.TransmitterCount.Value--;
             else
                 return;
 
@@ -68,7 +68,7 @@ namespace Orbital
                 if (sat != null && sat.OverlapPoint(mouse))
                 {
                     Destroy(targetSat.gameObject);
-                    SingletonBehaviour<GameManager>.Instance.TransmitterCount.Value++;
+                    GameManager.Instance.TransmitterCount.Value++;
                 }
             }
         }

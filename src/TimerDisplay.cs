@@ -12,7 +12,7 @@ namespace Orbital
         private void Start()
         {
             var text = GetComponent<Text>();
-            var gm = SingletonBehaviour<GameManager>.Instance;
+            var gm = GameManager.Instance;
             // Seconds and hundredths only; minutes are dropped.
             gm.Elapsed.Subscribe(timeLeft => { text.text = timeLeft.ToString("ss':'ff"); });
         }

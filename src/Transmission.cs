@@ -9,11 +9,11 @@ namespace Orbital
         [UsedImplicitly]
         private void Start()
         {
-            SingletonBehaviour<GameManager>.Instance.TransmissionProgress.Subscribe(progress =>
+            GameManager.Instance.TransmissionProgress.Subscribe(progress =>
             {
                 var vector = transform.localScale;
                 // Scales the bar to progress as a fraction of TransmissionTime, clamped to 0..1.
-                vector.x = Mathf.Clamp01(progress / SingletonBehaviour<GameManager>.Instance.TransmissionTime);
+                vector.x = Mathf.Clamp01(progress / GameManager.Instance.TransmissionTime);
                 transform.localScale = vector;
             });
         }

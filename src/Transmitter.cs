@@ -10,13 +10,13 @@ namespace Orbital
         private void OnEnable()
         {
             // Needs a Communication in the scene when enabled.
-            SingletonBehaviour<Communication>.Instance.Register(this);
+            Communication.Instance.Register(this);
         }
 
         [UsedImplicitly]
         private void OnDisable()
         {
-            var instance = SingletonBehaviour<Communication>.Instance;
+            var instance = Communication.Instance;
             // On shutdown the Communication may already be gone.
             if (instance == null)
                 return;
