@@ -110,11 +110,11 @@ namespace Orbital
 
             while (unvisited.Count > 0)
             {
-                float Weigth(Transmitter t) => distances[t];
+                float Weight(Transmitter t) => distances[t];
                 
                 // Unreached nodes keep infinite weight; once one of them is picked, every
                 // remaining node is also unreachable.
-                var closest = unvisited.OrderBy(Weigth).First();
+                var closest = unvisited.OrderBy(Weight).First();
                 unvisited.Remove(closest);
 
                 if (closest == Destination)

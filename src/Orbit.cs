@@ -71,20 +71,20 @@ namespace Orbital
 
         private void RegenerateLineRenderer()
         {
-            var dst = Vector3.Distance(transform.position, Center.position);
+            var radius = Vector3.Distance(transform.position, Center.position);
             // Preview point count grows with radius; with zero velocity 16 stands in for the
             // divisor. The int division gives 0 when the velocity exceeds 360 in magnitude, so no
             // points are drawn.
-            var rev = 5 * dst * (AngularVelocity != 0 ? 360 / AngularVelocity : 16);
-            var num = (int) Mathf.Abs(rev);
-            var points = new Vector3[num];
-            for (var i = 0; i < num; i++)
+            var rev = 5 * radius * (AngularVelocity != 0 ? 360 / AngularVelocity : 16);
+            var pointCount = (int) Mathf.Abs(rev);
+            var points = new Vector3[pointCount];
+            for (var i = 0; i < pointCount; i++)
             {
-                var angle = 2 * Mathf.PI * i / num;
-                points[i] = Center.position + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0) * dst;
+                var angle = 2 * Mathf.PI * i / pointCount;
+                points[i] = Center.position + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0) * radius;
             }
 
-            _lineRenderer.positionCount = num;
+            _lineRenderer.positionCount = pointCount;
             _lineRenderer.SetPositions(points);
         }
     }

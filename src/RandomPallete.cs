@@ -10,8 +10,8 @@ namespace Orbital
         [UsedImplicitly]
         private void Start()
         {
-            var childrens = GetComponentsInChildren<SpriteRenderer>();
-            foreach (var spriteRenderer in childrens)
+            var spriteRenderers = GetComponentsInChildren<SpriteRenderer>();
+            foreach (var spriteRenderer in spriteRenderers)
             {
                 // Range with int bounds excludes the maximum, so any palette index may be picked;
                 // an empty palette fails.

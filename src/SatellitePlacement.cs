@@ -43,13 +43,13 @@ namespace Orbital
 
             GetComponent<AudioSource>().Play();
             
-            var position_local = position - center.position;
+            var localPosition = position - center.position;
             // Keeps the orbit radius within [MinDistance, MaxDistance] along the cursor direction.
-            position_local = position_local.normalized * Mathf.Clamp(position_local.magnitude, MinDistance, MaxDistance);
+            localPosition = localPosition.normalized * Mathf.Clamp(localPosition.magnitude, MinDistance, MaxDistance);
             // The template is disabled before cloning so the copy's Start is not run before Center
             // and velocity are set.
             SatelliteTemplate.enabled = false;
-            var newSat = Instantiate(SatelliteTemplate, center.position + position_local, Quaternion.identity);
+            var newSat = Instantiate(SatelliteTemplate, center.position + localPosition, Quaternion.identity);
             newSat.Center = center;
             newSat.AngularVelocity = _direction * AngularVelocityMultiplier;
             newSat.enabled = true;
@@ -64,8 +64,8 @@ namespace Orbital
                 if (!targetSat.UserPlaced)
                     continue;
 
-                var sat = targetSat.GetComponent<Collider2D>();
-                if (sat != null && sat.OverlapPoint(mouse))
+                var satCollider = targetSat.GetComponent<Collider2D>();
+                if (satCollider != null && satCollider.OverlapPoint(mouse))
                 {
                     Destroy(targetSat.gameObject);
                     GameManager.Instance.TransmitterCount.Value++;

@@ -14,7 +14,7 @@ namespace Orbital
             var text = GetComponent<Text>();
             var gm = GameManager.Instance;
             // Seconds and hundredths only; minutes are dropped.
-            gm.Elapsed.Subscribe(timeLeft => { text.text = timeLeft.ToString("ss':'ff"); });
+            gm.Elapsed.Subscribe(elapsed => { text.text = elapsed.ToString("ss':'ff"); });
         }
     }
 }

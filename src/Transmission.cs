@@ -11,10 +11,10 @@ namespace Orbital
         {
             GameManager.Instance.TransmissionProgress.Subscribe(progress =>
             {
-                var vector = transform.localScale;
+                var scale = transform.localScale;
                 // Scales the bar to progress as a fraction of TransmissionTime, clamped to 0..1.
-                vector.x = Mathf.Clamp01(progress / GameManager.Instance.TransmissionTime);
-                transform.localScale = vector;
+                scale.x = Mathf.Clamp01(progress / GameManager.Instance.TransmissionTime);
+                transform.localScale = scale;
             });
         }
     }
